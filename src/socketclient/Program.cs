@@ -15,7 +15,7 @@ namespace socketclient {
             try {
                 sk_cli.Connect(ipe);
                 Console.WriteLine("Successfully connected to {0}", sk_cli.RemoteEndPoint);
-                Thread send_thr = new Thread(Send_mesge);
+                Thread send_thr = new Thread(Send_Message);
                 send_thr.IsBackground = true;
                 send_thr.Start(sk_cli);
                 Thread Received_thr = new Thread(Received_Message);
@@ -30,7 +30,7 @@ namespace socketclient {
             sk_cli.Close();
         }
 
-        public static void Send_mesge(object sender) {
+        public static void Send_Message(object sender) {
             Socket sk_cli = sender as Socket;
             while (true) {
                 Thread.Sleep(5000);
