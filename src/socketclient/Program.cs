@@ -49,7 +49,6 @@ namespace socketclient {
         public static void Received_Message(object socket) {
             Socket sk_cli = (Socket)socket;
             while (true) {
-                String recvStr = String.Empty;
                 Byte[] recvByte = new Byte[1024];
                 try {
                     int bytes = sk_cli.Receive(recvByte);
@@ -59,8 +58,7 @@ namespace socketclient {
                     StringBuilder recvSB = new StringBuilder();
                     Console.WriteLine("Receiving......");
                     for (int i = 0; i < bytes; i++) {
-                        recvStr = String.Format("{0:X000} ", recvByte[i]);
-                        recvSB.Append(recvStr);
+                        recvSB.Append(String.Format("{0:X000} ", recvByte[i]));
                     }
                     Console.WriteLine("OK! Received value:{0}", recvSB);
                 }
